@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+using WcfService1;
+using System.ServiceModel.Web;
+
+namespace Server
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            IList<Type> release = new List<Type>
+            {
+                typeof(WcfService1.Service1),
+                typeof(WcfService1.Service2)
+            };
+
+
+            List<WebServiceHost> listaDeHost = new List<WebServiceHost>();
+            // Each service takes the next port in list order, so Service1 listens on 5000 and
+            // Service2 on 5001.
+            var porta = 5000;
+            foreach (var element in release)
+            {
+                
+                var endereco = new Uri("http://localhost:" + porta);
+                porta++;
+
+                WebServiceHost host = new WebServiceHost(element, endereco);
+                // The endpoint uses the first interface the type implements as its contract.
+                host.AddServiceEndpoint(element.GetInterfaces()[0], new BasicHttpBinding() { Name = element.Name }, endereco);
+
+                // Adding the host before Open means it is still in the list when shutdown closes
+                // each host.
+                listaDeHost.Add(host);
+                host.Open();
+            }
+            
+
+            Console.WriteLine("Servidor on. Pressione uma tecla para fechar.");
+            Console.ReadKey();
+
+            foreach (var host in listaDeHost)
+            {
+                host.Close();                
+            }
+            listaDeHost.Clear();
+            release.Clear();
+        }
+    }
+}
