@@ -17,7 +17,7 @@ namespace Server
             };
 
 
-            List<WebServiceHost> listaDeHost = new List<WebServiceHost>();
+            List<ServiceHost> listaDeHost = new List<ServiceHost>();
             // Each service takes the next port in list order, so Service1 listens on 5000 and
             // Service2 on 5001.
             var porta = 5000;
@@ -27,7 +27,7 @@ namespace Server
                 var endereco = new Uri("http://localhost:" + porta);
                 porta++;
 
-                WebServiceHost host = new WebServiceHost(element, endereco);
+                ServiceHost host = new ServiceHost(element, endereco);
                 // The endpoint uses the first interface the type implements as its contract.
                 host.AddServiceEndpoint(element.GetInterfaces()[0], new BasicHttpBinding() { Name = element.Name }, endereco);
 
