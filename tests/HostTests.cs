@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.IO;
+using System.Net.Http;
 using System.ServiceModel;
 using System.Threading;
 using WcfService1;
@@ -51,5 +53,46 @@ public class HostTests
         {
             if (!server.HasExited) server.Kill();
         }
+    }
+}
+
+public class WebHost : IDisposable
+{
+    public readonly HttpClient Http = new HttpClient();
+    readonly Process fastcgi, nginx;
+
+    public WebHost()
+    {
+        var root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+        fastcgi = HostTests.Start("fastcgi-mono-server4", "--applications=/:003_WcfService1 --socket=tcp:127.0.0.1:9000", root);
+        nginx = HostTests.Start("nginx", "-p " + root + " -c nginx.conf -g \"daemon off;\"", root);
+    }
+
+    public string Get(string path)
+    {
+        return HostTests.Retry(() => Http.GetStringAsync("http://127.0.0.1:8080" + path).Result);
+    }
+
+    public void Dispose()
+    {
+        // SIGTERM, so that nginx ends its workers too.
+        Process.Start("kill", nginx.Id + " " + fastcgi.Id).WaitForExit();
+    }
+}
+
+public class WebHostTests : IClassFixture<WebHost>
+{
+    readonly WebHost host;
+
+    public WebHostTests(WebHost host)
+    {
+        this.host = host;
+    }
+
+    [Fact]
+    public void SvcFilesAnswerThroughTheirFactories()
+    {
+        Assert.Contains("<title>Service Service1", host.Get("/Service1.svc"));
+        Assert.Contains("<title>Service Service2", host.Get("/Service2.svc"));
     }
 }

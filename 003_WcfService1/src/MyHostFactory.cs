@@ -7,6 +7,12 @@ namespace WcfService1
 {
     public class MyHostFactory : ServiceHostFactory
     {
+        public override ServiceHostBase CreateServiceHost(string constructorString,
+            Uri[] baseAddresses)
+        {
+            return CreateServiceHost(Type.GetType(constructorString, true), baseAddresses);
+        }
+
         protected override ServiceHost CreateServiceHost(Type serviceType,
             Uri[] baseAddresses)
         {
