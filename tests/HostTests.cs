@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
 using System.ServiceModel;
+using System.Text;
 using System.Threading;
 using WcfService1;
 using Xunit;
@@ -64,7 +65,7 @@ public class WebHost : IDisposable
     public WebHost()
     {
         var root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-        fastcgi = HostTests.Start("fastcgi-mono-server4", "--applications=/:003_WcfService1 --socket=tcp:127.0.0.1:9000", root);
+        fastcgi = HostTests.Start("fastcgi-mono-server4", "--applications=/:003_WcfService1,/module:001_MyModule --socket=tcp:127.0.0.1:9000", root);
         nginx = HostTests.Start("nginx", "-p " + root + " -c nginx.conf -g \"daemon off;\"", root);
     }
 
@@ -94,5 +95,14 @@ public class WebHostTests : IClassFixture<WebHost>
     {
         Assert.Contains("<title>Service Service1", host.Get("/Service1.svc"));
         Assert.Contains("<title>Service Service2", host.Get("/Service2.svc"));
+    }
+
+    [Fact]
+    public void ModuleOpensService1AfterARequest()
+    {
+        HostTests.Retry(() => host.Http.GetAsync("http://127.0.0.1:8080/module/").Result);
+        var response = HostTests.Retry(() => host.Http.PostAsync("http://localhost:5002/GetData",
+            new StringContent("5", Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result);
+        Assert.Contains("You entered: 5", response);
     }
 }

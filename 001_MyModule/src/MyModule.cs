@@ -25,7 +25,7 @@ namespace MyModule
 		public MyModule()
 		{
 			services = new List<Type>();
-			services.Add(typeof(IService1));
+			services.Add(typeof(Service1));
 		}
 
 		#endregion
