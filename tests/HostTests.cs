@@ -25,8 +25,7 @@ public class HostTests
     {
         return Process.Start(new ProcessStartInfo(file, arguments)
         {
-            UseShellExecute = false, WorkingDirectory = folder,
-            RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true
+            UseShellExecute = false, WorkingDirectory = folder, RedirectStandardInput = true
         });
     }
 
