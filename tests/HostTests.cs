@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.ServiceModel;
 using System.Text;
@@ -99,7 +100,9 @@ public class WebHostTests : IClassFixture<WebHost>
     [Fact]
     public void ModuleOpensService1AfterARequest()
     {
-        HostTests.Retry(() => host.Http.GetAsync("http://127.0.0.1:8080/module/").Result);
+        // nginx answers 502 until fastcgi-mono-server4 listens; the request must reach the app.
+        HostTests.Retry(() => host.Http.GetAsync("http://127.0.0.1:8080/module/").Result.StatusCode != HttpStatusCode.BadGateway
+            ? 0 : throw new HttpRequestException());
         var response = HostTests.Retry(() => host.Http.PostAsync("http://localhost:5002/GetData",
             new StringContent("5", Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result);
         Assert.Contains("You entered: 5", response);
