@@ -10,7 +10,7 @@ namespace Server
     {
         static void Main(string[] args)
         {
-            IList<Type> release = new List<Type>
+            IList<Type> servicos = new List<Type>
             {
                 typeof(WcfService1.Service1),
                 typeof(WcfService1.Service2)
@@ -21,15 +21,15 @@ namespace Server
             // Each service takes the next port in list order, so Service1 listens on 5000 and
             // Service2 on 5001.
             var porta = 5000;
-            foreach (var element in release)
+            foreach (var servico in servicos)
             {
                 
                 var endereco = new Uri("http://localhost:" + porta);
                 porta++;
 
-                ServiceHost host = new ServiceHost(element, endereco);
+                ServiceHost host = new ServiceHost(servico, endereco);
                 // The endpoint uses the first interface the type implements as its contract.
-                host.AddServiceEndpoint(element.GetInterfaces()[0], new BasicHttpBinding() { Name = element.Name }, endereco);
+                host.AddServiceEndpoint(servico.GetInterfaces()[0], new BasicHttpBinding() { Name = servico.Name }, endereco);
 
                 // Adding the host before Open means it is still in the list when shutdown closes
                 // each host.
@@ -46,7 +46,7 @@ namespace Server
                 host.Close();                
             }
             listaDeHost.Clear();
-            release.Clear();
+            servicos.Clear();
         }
     }
 }
